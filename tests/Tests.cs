@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using RailgunsRetargetMini;
 using UnityEngine;
 using Xunit;
@@ -24,5 +25,38 @@ public class Tests
   }
 
   [Fact]
-  public void BlockedLauncherMovesToReachableOrbit() => Assert.Equal(2, Run(E(), Two));
+  public void BlockedLauncherMovesOnItsSlotOncePerPeriod() {
+    int p = Configs.CheckPeriod;
+    var moved = new List<int>();
+    for (int t = 0; t < 2 * p; ++t) {
+      GameData.GameTick();
+      foreach (int id in new[] { 7, 7 + p }) { var e = E(id: id); e.InternalUpdate(Two, Poses); if (e.orbitId == 2) moved.Add(t); }
+    }
+    Assert.Equal([moved[0], moved[0], moved[0] + p, moved[0] + p], moved);
+  }
+
+  [Fact]
+  public void RetargetRulesKeepOrPassOver() {
+    Assert.Equal(1, Run(E(state: S.OK), Two));
+    Assert.Equal(1, Run(E(state: S.None), Two));
+    Assert.Equal(1, Run(E(bullets: 0), Two));
+    Assert.Equal(1, Run(E(), Swarm(O(1, Low), O(2, Good, false))));
+    Assert.Equal(1, Run(E(), Swarm(O(1, Low), O(5, Good))));
+    Assert.Equal(3, Run(E(2), Swarm(O(1, Low), O(2, Good), O(3, Good))));
+    Assert.Equal(1, Run(E(), Swarm(O(1, Low), O(2, Low))));
+  }
+
+  [Fact]
+  public void ReachabilityChecksElevationAndBodies() {
+    bool Reach(float r, float body = 0) {
+      var p = new AstroData[104];
+      p[102] = new() { uPos = new(1586, -183, -100), uRadius = 2 };  // 100 from the path, behind
+      p[103] = new() { uPos = new(414, 583, 100), uRadius = body };  // ahead
+      return Patch.IsReachable(E(), Swarm(O(1, Good, r: r)), 100, p, new(1000, 200, 0), I, new(-1000, -200, 0));
+    }
+    Assert.True(Reach(1000, 1));
+    Assert.False(Reach(1000, 2));
+    Assert.False(Reach(260));  // 3 degrees
+    Assert.False(Reach(4000)); // 64 degrees
+  }
 }
