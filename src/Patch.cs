@@ -40,9 +40,9 @@ namespace RailgunsRetargetMini
                               Mathf.Sqrt(1f - __instance.localDir.y * __instance.localDir.y)
                             );
       Vector3 localPosN   = new Vector3(__instance.localPosN.x * r, __instance.localPosN.y * r, __instance.localPosN.z * r);
-      var planet          = astroPoses[planetId].uPos + Maths.QRotateLF(astroPoses[planetId].uRot, localPosN);
+      var muzzle          = astroPoses[planetId].uPos + Maths.QRotateLF(astroPoses[planetId].uRot, localPosN);
       var quaternion      = astroPoses[planetId].uRot * __instance.localRot;
-      var starToPlanet    = astroPoses[starId].uPos - planet;
+      var muzzleToStar    = astroPoses[starId].uPos - muzzle;
 
       // Orbit ids start at 1; a slot counts only when its id matches its index and it is enabled,
       // and the current orbit is skipped.
@@ -51,7 +51,7 @@ namespace RailgunsRetargetMini
           // IsReachable reads the orbit through orbitId, so it is set before each check; the first
           // reachable orbit is committed through SetOrbit.
           __instance.orbitId = checkedOrbitId;
-          if (IsReachable(in __instance, swarm, starId, astroPoses, in planet, in quaternion, in starToPlanet)) {
+          if (IsReachable(in __instance, swarm, starId, astroPoses, in muzzle, in quaternion, in muzzleToStar)) {
             __instance.SetOrbit(checkedOrbitId);
             return;
           }
@@ -66,11 +66,11 @@ namespace RailgunsRetargetMini
       DysonSwarm swarm, 
       int starId,
       AstroData[] astroPoses,
-      in VectorLF3 vectorLF,
+      in VectorLF3 muzzle,
       in Quaternion q,
-      in VectorLF3 b
+      in VectorLF3 muzzleToStar
     ) {
-      var direction = astroPoses[starId].uPos + VectorLF3.Cross(swarm.orbits[ejector.orbitId].up, b).normalized * (double)swarm.orbits[ejector.orbitId].radius - vectorLF;
+      var direction = astroPoses[starId].uPos + VectorLF3.Cross(swarm.orbits[ejector.orbitId].up, muzzleToStar).normalized * (double)swarm.orbits[ejector.orbitId].radius - muzzle;
       double magnitude = direction.magnitude;
       direction.x /= magnitude;
       direction.y /= magnitude;
@@ -85,7 +85,7 @@ namespace RailgunsRetargetMini
         if (index != ejector.planetId) {
           double radius = astroPoses[index].uRadius;
           if (radius > 1.0) {
-            VectorLF3 toPlanet = astroPoses[index].uPos - vectorLF;
+            VectorLF3 toPlanet = astroPoses[index].uPos - muzzle;
             double distSq = toPlanet.x*toPlanet.x + toPlanet.y*toPlanet.y + toPlanet.z*toPlanet.z;
             double projection = toPlanet.x*direction.x + toPlanet.y*direction.y + toPlanet.z*direction.z;
             if (projection > 0.0) {
