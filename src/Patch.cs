@@ -70,7 +70,7 @@ namespace RailgunsRetargetMini
       in Quaternion q,
       in VectorLF3 muzzleToStar
     ) {
-      var direction = astroPoses[starId].uPos + VectorLF3.Cross(swarm.orbits[ejector.orbitId].up, muzzleToStar).normalized * (double)swarm.orbits[ejector.orbitId].radius - muzzle;
+      var direction = astroPoses[starId].uPos + VectorLF3.Cross(swarm.orbits[ejector.orbitId].up, muzzleToStar).normalized * swarm.orbits[ejector.orbitId].radius - muzzle;
       double magnitude = direction.magnitude;
       direction.x /= magnitude;
       direction.y /= magnitude;
@@ -92,7 +92,7 @@ namespace RailgunsRetargetMini
               double perpSq = distSq - projection * projection;
               // A body blocks the path only if it lies ahead of the muzzle (positive projection)
               // and the path passes within its radius plus a 120-unit margin.
-              radius += 120.0 * 1.0;
+              radius += 120.0;
               if (perpSq < radius * radius)
                 return false;
             }
