@@ -75,10 +75,10 @@ namespace RailgunsRetargetMini
       direction.x /= magnitude;
       direction.y /= magnitude;
       direction.z /= magnitude;
-      var vector3 = Maths.QInvRotate(q, direction);
+      var localDir = Maths.QInvRotate(q, direction);
 
       // 线路检查
-      if (vector3.y < 0.08715574 || vector3.y > 0.86602540f) return false;
+      if (localDir.y < 0.08715574 || localDir.y > 0.86602540f) return false;
       // Scans the bodies indexed from just after the star up to two past the launcher's planet,
       // skipping the launcher's own planet; bodies with radius at most 1.0 are ignored.
       for (var index = starId + 1; index <= ejector.planetId + 2; ++index) {
